@@ -29,6 +29,9 @@ namespace Plugin
         public void Run(IContainer container, System.Reactive.Disposables.CompositeDisposable subscription)
         {
             container.Resolve<RemoteConfigurationService<PluginConfig>>();
+
+            subscription.Add(Resto.Front.Api.PluginContext.Operations.AddButtonToPluginsMenu("SailPlay",
+                viewManager => container.Resolve<IViewService>().ShowSailPlayConfigurator(viewManager)));
         }
 
         public void Stop(IContainer container)

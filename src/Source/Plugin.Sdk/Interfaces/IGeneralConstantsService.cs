@@ -1,0 +1,7 @@
+namespace Plugin.Sdk.Interfaces
+{
+    public interface IGeneralConstantsService
+    {
+        string ReleaseVersion { get; }
+    }
+}
