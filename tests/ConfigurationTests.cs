@@ -3,11 +3,13 @@ using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
+using Autofac;
 using LazyCache;
 using Plugin.App.Models.Configs;
 using Plugin.App.Services.SailPlay;
 using Plugin.App.Wpf.ViewModels;
 using Plugin.Sdk.Models;
+using Plugin.Sdk.Wpf.Services;
 using Serilog;
 using Serilog.Core;
 using Serilog.Events;
@@ -82,6 +84,14 @@ namespace SailPlay.Front.Plugin.Tests
 
             Assert.Equal(("https://saved", "key", false, true),
                 (viewModel.Server, viewModel.ApiKey, viewModel.DarkMode, viewModel.PluginDisabled));
+        }
+
+        [Fact]
+        public void NotificationThatCannotBeShownThrowsToTheCaller()
+        {
+            // No WPF under Mono: the window's failure on the dialog thread must reach the caller, not end the process.
+            Assert.ThrowsAny<Exception>(() =>
+                new DialogService(new ContainerBuilder().Build()).ShowNotification("title", "message", "button"));
         }
 
         private sealed class LogSink : List<LogEvent>, ILogEventSink

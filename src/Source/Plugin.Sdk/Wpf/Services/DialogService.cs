@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Reactive.Concurrency;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
@@ -17,7 +18,8 @@ using Splat;
 namespace Plugin.Sdk.Wpf.Services
 {
     /// <summary>
-    /// Shows the plug-in's views in modal windows, each on an STA thread of its own.
+    /// Shows the plug-in's views in modal windows, each on an STA thread of its own; what a window throws is
+    /// thrown again to the caller.
     /// </summary>
     public class DialogService : IDialogService
     {
@@ -76,10 +78,22 @@ namespace Plugin.Sdk.Wpf.Services
 
         private static void RunOnStaThread(Action action)
         {
-            var thread = new Thread(() => action());
+            ExceptionDispatchInfo error = null;
+            var thread = new Thread(() =>
+            {
+                try
+                {
+                    action();
+                }
+                catch (Exception ex)
+                {
+                    error = ExceptionDispatchInfo.Capture(ex);
+                }
+            });
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
             thread.Join();
+            error?.Throw();
         }
     }
 }
