@@ -15,7 +15,7 @@ namespace Plugin.App.Wpf.Views
         private readonly TextBox _apiKeyInput;
         private readonly CheckBox _darkModeCheckBox;
         private readonly CheckBox _pluginDisabledCheckBox;
-        private readonly Button _continueButton;
+        private readonly Button _saveButton;
         private readonly Button _closeButton;
 
         public ConfiguratorView()
@@ -25,7 +25,7 @@ namespace Plugin.App.Wpf.Views
             _darkModeCheckBox = new CheckBox { Content = "Темная тема" };
             _pluginDisabledCheckBox = new CheckBox { Content = "Отключить плагин" };
 
-            _continueButton = new Button { Content = "СОХРАНИТЬ" };
+            _saveButton = new Button { Content = "СОХРАНИТЬ" };
             _closeButton = new Button { Content = "ЗАКРЫТЬ" };
 
             Content = CreateContent();
@@ -39,7 +39,7 @@ namespace Plugin.App.Wpf.Views
                 this.Bind(ViewModel, vm => vm.PluginDisabled, v => v._pluginDisabledCheckBox.IsChecked)
                     .DisposeWith(disposable);
 
-                this.BindCommand(ViewModel, x => x.SaveConfigCommand, x => x._continueButton).DisposeWith(disposable);
+                this.BindCommand(ViewModel, x => x.SaveConfigCommand, x => x._saveButton).DisposeWith(disposable);
 
                 this.WhenAnyObservable(x => x.ViewModel.SaveConfigCommand.IsExecuting)
                     .BindTo(this, x => x.Visibility, null, new TrueToHiddenConverter())
@@ -80,10 +80,10 @@ namespace Plugin.App.Wpf.Views
             buttonsGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(20) });
             buttonsGrid.ColumnDefinitions.Add(new ColumnDefinition());
 
-            Grid.SetColumn(_continueButton, 2);
+            Grid.SetColumn(_saveButton, 2);
 
             buttonsGrid.Children.Add(_closeButton);
-            buttonsGrid.Children.Add(_continueButton);
+            buttonsGrid.Children.Add(_saveButton);
 
             root.Children.Add(buttonsGrid);
 
