@@ -88,7 +88,7 @@ namespace Plugin.App.Processors
         }
 
         /// <summary>
-        /// Обработка события получения задачи на возокр
+        /// Обработка события получения задачи на возврат
         /// </summary>
         /// <param name="correctionTask">Описание задачи корректировки ФД 1.1, операция Возврат</param>
         /// <param name="device">Устройство печати чеков</param>
